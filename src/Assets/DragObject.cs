@@ -74,7 +74,7 @@ public class DragObject : MonoBehaviour
         foreach (DropObject dropObj in instances)
         {
             print(dropObj);
-            if (collision.gameObject.name == dropObj.gameObject.name)
+            if (collision.gameObject == dropObj.gameObject)
             {
                 print("!!!! collision " + collision.gameObject.name.ToString() + " matches item: " + dropObj.gameObject.name.ToString()
                     + "  " + (collision.gameObject.name == dropObj.gameObject.name).ToString());
@@ -132,7 +132,7 @@ public class DragObject : MonoBehaviour
                         }
                     }
                     iter++;
-                    if (iter > dropObj.transform.childCount)
+                    if (iter >= dropObj.transform.childCount)
                     {
                         NotTheSame(dropObj);
                         return;
@@ -146,7 +146,6 @@ public class DragObject : MonoBehaviour
             {
                 print("no collision " + collision.gameObject.name.ToString() + " - " + dropObj.gameObject.name.ToString()
                     + "  " + (collision.gameObject.name == dropObj.gameObject.name).ToString());
-                return;
             }
 
         }
