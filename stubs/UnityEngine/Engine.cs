@@ -9,7 +9,7 @@ namespace UnityEngine
     public static class Time
     {
         public static float deltaTime { get; private set; }
-        public static float fixedDeltaTime { get; set; } = 0.02f;
+        public static float fixedDeltaTime { get; } = 0.02f;
 
         // Hook for the host: runs one frame of that many seconds.
         public static void RunFrame(float seconds)
