@@ -35,17 +35,22 @@ while (!Application.hasQuit && (line = Console.ReadLine()) != null)
     else if (words[0] == "send" && (words.Length == 3 || words.Length == 4))
     {
         var target = Find(words[1]);
-        bool contact = words[2].StartsWith("OnTrigger") || words[2].StartsWith("OnCollision");
-        var other = contact && words.Length == 4 ? Find(words[3]) : null;
-        if (target == null || (contact && words.Length == 4 && other == null)) continue;
+        if (target == null) continue;
         object value = null;
-        if (other != null) value = words[2].StartsWith("OnCollision") ? new Collision2D(other) : other.GetComponent<Collider2D>();
-        else if (words.Length == 4 && double.TryParse(words[3], NumberStyles.Float, CultureInfo.InvariantCulture, out double number))
-            value = number == Math.Floor(number) ? (int)number : (object)(float)number;
+        if (words.Length == 4 && (words[2].StartsWith("OnTrigger") || words[2].StartsWith("OnCollision")))
+        {
+            var other = Find(words[3]);
+            if (other == null) continue;
+            value = words[2].StartsWith("OnCollision") ? new Collision2D(other) : other.GetComponent<Collider2D>();
+        }
         else if (words.Length == 4)
         {
-            Console.WriteLine("not a number: " + words[3]);
-            continue;
+            if (!double.TryParse(words[3], NumberStyles.Float, CultureInfo.InvariantCulture, out double number))
+            {
+                Console.WriteLine("not a number: " + words[3]);
+                continue;
+            }
+            value = number == Math.Floor(number) ? (int)number : (object)(float)number;
         }
         target.SendMessage(words[2], value);
         Time.RunFrame(frame);
