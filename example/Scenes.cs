@@ -90,9 +90,6 @@ public static class Scenes
         next.AddComponent<Image>();
 
         var assembly = Make("ObjectAssembly", tag: "AssemblyMachine", x: -6f, y: -0.5f).AddComponent<ObjectAssembly>();
-        // ReserveItem loops until it finds a free item among the next maxFromQueue - minFromQueue: with the default 4
-        // and 5 customers the window can fill and the game freezes, so the window holds one item per customer.
-        assembly.maxFromQueue = 6;
         assembly.items = new[] { GameObject.Prefab("umbrella"), GameObject.Prefab("keychain") };
         assembly.umb_pat = Parts("umb_pat", 2, "object");
         assembly.umb_top = Parts("umb_top", 2, "object");

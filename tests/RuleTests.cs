@@ -1,5 +1,8 @@
+using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Threading.Tasks;
 using UnityEngine;
 using Xunit;
 
@@ -31,12 +34,20 @@ public class RuleTests : GameTest
     }
 
     [Fact]
-    public void ReserveItemNeverHandsOutAnItemTwice()
+    public void ReserveItemHandsEachComingItemOutOnceAndNeverWaitsForAFreeOne()
     {
         Load(1);
         var assembly = Tagged<ObjectAssembly>("AssemblyMachine");
-        var reserved = Enumerable.Range(0, 5).Select(_ => assembly.ReserveItem()).ToList();
-        Assert.Equal(5, reserved.Distinct().Count());
+        Assert.Equal(5, Reserve(assembly, 5).Distinct().Count()); // one more than the window of four coming items
+        Wait(57.5f);
+        Assert.DoesNotContain(Reserve(assembly, 3), item => item.activeSelf); // only items 58 and 59 are still to come
+    }
+
+    static List<GameObject> Reserve(ObjectAssembly assembly, int customers)
+    {
+        var reserving = Task.Run(() => Enumerable.Range(0, customers).Select(_ => assembly.ReserveItem()).ToList());
+        Assert.True(reserving.Wait(TimeSpan.FromSeconds(5)), "ReserveItem never returns");
+        return reserving.Result;
     }
 
     // Serves a request with the item and tells whether the customer was turned away with a cross and -1.

@@ -200,13 +200,14 @@ public class ObjectAssembly : MonoBehaviour
     public GameObject ReserveItem()
     {
         int newIndex;
+        int widen = 0;
         do
         {
-            int randomChoise = Random.Range(minFromQueue, maxFromQueue);
+            int randomChoise = Random.Range(minFromQueue, maxFromQueue + widen++);
             newIndex = activeSpawn + randomChoise;
             newIndex = Mathf.Max(newIndex, 0);
             newIndex = Mathf.Min(newIndex, objectsToSpawn - 1);
-        } while (spawnReserved[newIndex] == true);
+        } while (spawnReserved[newIndex] == true && spawnReserved.LastIndexOf(false) >= Mathf.Max(activeSpawn + minFromQueue, 0));
         spawnReserved[newIndex] = true;
         return spawnQueue[newIndex];
     }
