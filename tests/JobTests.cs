@@ -3,7 +3,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-// One short test a job of shared/JOBS.md, started where the engine starts it.
+// One short test for each thing the game does, started where the engine starts it.
 public class JobTests : GameTest
 {
     static T Child<T>(Transform button, string tag) => button.Cast<Transform>().First(t => t.tag == tag).GetComponent<T>();
@@ -11,7 +11,7 @@ public class JobTests : GameTest
     static string[] Stars(Transform button) => Child<Transform>(button, "stars").Cast<Transform>().Select(s => s.GetComponent<Image>().sprite.name).ToArray();
 
     [Fact]
-    public void J1_LevelSelectListsTheLevelsFromTheSave()
+    public void LevelSelectListsTheLevelsFromTheSave()
     {
         SaveManager.UpdateScore(1, 3, 2);
         Load(0);
@@ -28,7 +28,7 @@ public class JobTests : GameTest
     }
 
     [Fact]
-    public void J2_MenuShowsLevelsLoadsOnlyPlayableOnesAndQuits()
+    public void MenuShowsLevelsLoadsOnlyPlayableOnesAndQuits()
     {
         Load(0);
         var menu = All<MenuHandler>()[0];
@@ -46,7 +46,7 @@ public class JobTests : GameTest
     }
 
     [Fact]
-    public void J3_ClockCountsDownThenScoresStarsAndOpensTheEndPanelOnce()
+    public void ClockCountsDownThenScoresStarsAndOpensTheEndPanelOnce()
     {
         Load(1);
         var game = Tagged<GameManager>("GameManager");
@@ -67,7 +67,7 @@ public class JobTests : GameTest
     }
 
     [Fact]
-    public void J4_ItemsAreBuiltFromRandomPartsAndGoLiveOneASecond()
+    public void ItemsAreBuiltFromRandomPartsAndGoLiveOneASecond()
     {
         Load(1);
         var queue = Tagged<ObjectAssembly>("AssemblyMachine").spawnQueue;
@@ -98,7 +98,7 @@ public class JobTests : GameTest
     }
 
     [Fact]
-    public void J5_CustomersComeWithTheRequestOfAReservedItemAndWalk()
+    public void CustomersComeWithTheRequestOfAReservedItemAndWalk()
     {
         Load(1);
         while (All<PersonLogic>().FirstOrDefault()?.exclaim == null) Time.RunFrame(frame);
@@ -124,7 +124,7 @@ public class JobTests : GameTest
     }
 
     [Fact]
-    public void J6_DraggingPullsTheItemTowardTheMouse()
+    public void DraggingPullsTheItemTowardTheMouse()
     {
         Load(1);
         Wait(1.5f);
@@ -144,7 +144,7 @@ public class JobTests : GameTest
     }
 
     [Fact]
-    public void J7_TheRightItemServesTheCustomer()
+    public void TheRightItemServesTheCustomer()
     {
         Load(1);
         Wait(16f);
@@ -162,7 +162,7 @@ public class JobTests : GameTest
     }
 
     [Fact]
-    public void J8_TheBeltMovesRenewsItselfBumpsOnceAndDropsParts()
+    public void TheBeltMovesRenewsItselfBumpsOnceAndDropsParts()
     {
         Load(1);
         var belt = GameObject.FindGameObjectWithTag("belt");
@@ -186,7 +186,7 @@ public class JobTests : GameTest
     }
 
     [Fact]
-    public void J9_EndPanelShowsTheResultAndItsButtonsLoadLevels()
+    public void EndPanelShowsTheResultAndItsButtonsLoadLevels()
     {
         Load(1);
         var panel = Panel();
@@ -207,7 +207,7 @@ public class JobTests : GameTest
     }
 
     [Fact]
-    public void J10_TheBestScoreAndItsStarsAreSavedAndLoaded()
+    public void TheBestScoreAndItsStarsAreSavedAndLoaded()
     {
         Assert.Equal("0", SaveManager.GetHighScore(2));
         SaveManager.UpdateScore(2, 4, 2);
@@ -218,7 +218,7 @@ public class JobTests : GameTest
     }
 
     [Fact]
-    public void J11_SceneryFollowsTheMouseAndFlies()
+    public void SceneryFollowsTheMouseAndFlies()
     {
         Load(0);
         Input.mousePosition = new Vector3(1600f, 900f, 0f);
@@ -230,7 +230,7 @@ public class JobTests : GameTest
     }
 
     [Fact]
-    public void J12_SoundsPlayAtARandomPitchInRange()
+    public void SoundsPlayAtARandomPitchInRange()
     {
         Load(1);
         var sfx = Tagged<SfxManager>("SfxManager");
