@@ -24,21 +24,21 @@ public class PersonLogic : MonoBehaviour
         aCanvas.transform.parent = this.gameObject.transform;
         exclaim = (GameObject)Instantiate(Resources.Load("exclaim"), spawnLoc, Quaternion.identity);
         exclaim.transform.parent = aCanvas.transform;
-        Vector3 exclaimPos = aCanvas.gameObject.transform.GetChild(1).GetComponent<Transform>().position;
-        exclaim.transform.transform.position = exclaimPos;
+        Vector3 exclaimPos = aCanvas.transform.GetChild(1).position;
+        exclaim.transform.position = exclaimPos;
         checkbox = (GameObject)Instantiate(Resources.Load("check"), spawnLoc, Quaternion.identity);
         checkbox.transform.parent = aCanvas.transform;
-        Vector3 checkPos = aCanvas.gameObject.transform.GetChild(2).GetComponent<Transform>().position;
-        checkbox.transform.transform.position = checkPos;
+        Vector3 checkPos = aCanvas.transform.GetChild(2).position;
+        checkbox.transform.position = checkPos;
         checkbox.SetActive(false);
         wrongbox = (GameObject)Instantiate(Resources.Load("exit"), spawnLoc, Quaternion.identity);
         wrongbox.transform.parent = aCanvas.transform;
-        Vector3 wrongPos = aCanvas.gameObject.transform.GetChild(2).GetComponent<Transform>().position;
-        wrongbox.transform.transform.position = wrongPos;
+        Vector3 wrongPos = aCanvas.transform.GetChild(2).position;
+        wrongbox.transform.position = wrongPos;
         wrongbox.SetActive(false);
 
 
-        Vector3 questPos = aCanvas.gameObject.transform.GetChild(0).GetComponent<Transform>().position;
+        Vector3 questPos = aCanvas.transform.GetChild(0).position;
 
 
         GameObject NewSlot = Instantiate(TheObjectAssembly.ReserveItem());
@@ -46,7 +46,7 @@ public class PersonLogic : MonoBehaviour
         Destroy(NewSlot.GetComponent<DragObject>());
         NewSlot.GetComponent<Rigidbody2D>().isKinematic = true;
         Destroy(NewSlot.GetComponent<CompositeCollider2D>());
-        TheObjectAssembly.SpawnSpecific(NewSlot.gameObject);
+        TheObjectAssembly.SpawnSpecific(NewSlot);
         NewSlot.transform.parent = gameObject.transform;
         NewSlot.transform.position = questPos;
         int so = 1;
@@ -56,7 +56,7 @@ public class PersonLogic : MonoBehaviour
         NewSlot.AddComponent<BoxCollider2D>();
         NewSlot.GetComponent<BoxCollider2D>().isTrigger = true;
         NewSlot.AddComponent<DropObject>();
-        NewSlot.GetComponent<DropObject>().CorrectObject = NewSlot.gameObject;
+        NewSlot.GetComponent<DropObject>().CorrectObject = NewSlot;
         foreach (Transform child in NewSlot.transform)
         {
             SpriteRenderer childSprite = child.GetComponent<SpriteRenderer>();
