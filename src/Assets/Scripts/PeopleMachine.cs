@@ -20,8 +20,8 @@ public class PeopleMachine : MonoBehaviour
     {
       spawnLocation = transform.position;
       for(int i = 0; i<spawnInt; i++) {
-        float seed = UnityEngine.Random.Range(spawnIntervalMin, spawnIntervalMax);
-        Invoke("Spawn", spawnIntervalMin*i + seed);
+        float delay = UnityEngine.Random.Range(spawnIntervalMin, spawnIntervalMax);
+        Invoke("Spawn", spawnIntervalMin*i + delay);
       }
 
     }
