@@ -76,7 +76,7 @@ public class DragObject : MonoBehaviour
             print(dropObj);
             if (collision.gameObject == dropObj.gameObject)
             {
-                print("!!!! collision " + collision.gameObject.name.ToString() + " matches item: " + dropObj.gameObject.name.ToString()
+                print("!!!! collision " + collision.gameObject.name + " matches item: " + dropObj.gameObject.name
                     + "  " + (collision.gameObject.name == dropObj.gameObject.name).ToString());
 
                 print("Item children: " + dropObj.transform.childCount.ToString() + ". Collision children: " + gameObject.transform.childCount.ToString());
@@ -144,7 +144,7 @@ public class DragObject : MonoBehaviour
             }
             else
             {
-                print("no collision " + collision.gameObject.name.ToString() + " - " + dropObj.gameObject.name.ToString()
+                print("no collision " + collision.gameObject.name + " - " + dropObj.gameObject.name
                     + "  " + (collision.gameObject.name == dropObj.gameObject.name).ToString());
             }
 
